@@ -23,6 +23,7 @@ public class SpreadsheetTests
         table[0, "名前"] = new Cell("書換");
         Assert.Equal("田中", table[0, "名前"].ToString());
         Assert.Throws<IndexOutOfRangeException>(() => table[0, "電話"]);
+        File.Delete(path);
     }
 
     [Fact]
@@ -36,6 +37,7 @@ public class SpreadsheetTests
         Assert.Equal(["0", "1"], table.Labels);
         Assert.Equal([1, 3], table.Column(0).Select(c => c.ToInt32()));
         Assert.Throws<FileNotFoundException>(() => new Table(path + ".none", false));
+        File.Delete(path);
     }
 
     [Fact]
@@ -56,6 +58,7 @@ public class SpreadsheetTests
         Assert.Empty(table.Generate().Raws());
         Table.WriteText(path, "テキスト");
         Assert.Equal("テキスト", File.ReadAllText(path));
+        File.Delete(path);
     }
 
     [Fact]
