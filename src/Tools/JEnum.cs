@@ -22,11 +22,11 @@ public abstract class JEnum<T> where T : JEnum<T>
             Number = number;
     }
     /// <summary>
-    /// Only fields already assigned are non-null, so this is safe only when earlier members exist;
-    /// with none yet, Max on an empty sequence throws.
+    /// Fields not yet assigned are null and skipped: the first member gets 0, each later one the
+    /// highest number so far plus one.
     /// </summary>
     private static int ResolveNumber()
-        => Values.Select(s => s.Number).Max() + 1;
+        => Values.Where(s => s is not null).Select(s => s.Number).DefaultIfEmpty(-1).Max() + 1;
     public static IEnumerable<T> Values =>
         typeof
         (T).GetFields(BindingFlags.Public | BindingFlags.Static)

@@ -13,11 +13,17 @@ public class NamedNodeBase<T> : INode<T> where T : NamedNodeBase<T>
 	public T? Parent { get; set; }
 
 	/// <summary>
-	/// The INode view shares a separate field rather than the Children dictionary, so changes made
-	/// through the interface are not seen by the dictionary.
+	/// 子ノードを取得します。設定すると子ノードを置き換えます
 	/// </summary>
-	IEnumerable<T> INode<T>.Children { get => children; set => children = value; }
-	IEnumerable<T> children;
+	IEnumerable<T> INode<T>.Children
+	{
+		get => this.Children.Values;
+		set
+		{
+			this.Clear();
+			foreach (var child in value) this.AddChild(child);
+		}
+	}
 	/// <summary>
 	///  子ノードを取得します
 	/// </summary>
@@ -211,7 +217,8 @@ public class NameNode<T> : NodeBase<T> where T : NameNode<T>
 	/// <returns>追加された子ノード</returns>
 	public T AddChild(string name)
 	{
-		var r = new NameNode<T>(name, (T)this);
+		var r = (T)Activator.CreateInstance(typeof(T), name)!;
+		r.Parent = (T)this;
 		// Nothing stops two children from having the same name. GetOrNull and Contents return or
 		// test only the first one.
 		this.Children.Add((T)r);
@@ -227,9 +234,7 @@ public class NameNode<T> : NodeBase<T> where T : NameNode<T>
 		// Only the first child with this name is removed before the new one is added at the end of
 		// the list.
 		if (this.Contents(name)) this.Children.Remove(this.GetOrNull(name)!);
-		var r = new NameNode<T>(name, (T)this);
-		this.Children.Add((T)r);
-		return (T)r;
+		return this.AddChild(name);
 	}
 
 	/// <summary>
@@ -292,7 +297,7 @@ public class NodeBase<T> where T : NodeBase<T>
 	/// <summary>
 	///  親ノードを取得します
 	/// </summary>
-	public T? Parent { get; init; }
+	public T? Parent { get; protected set; }
 
 	/// <summary>
 	///  子ノードを取得します
