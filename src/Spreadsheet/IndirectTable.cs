@@ -9,13 +9,22 @@ namespace VelteRia.Spreadsheet;
 public class IndirectTable : ITable
 {
     /// <summary>
-    /// SortedList orders keys by RawColumn.CompareTo, which ranks higher rows and columns first, so
-    /// enumeration runs from the last cell back to (0,0).
+    /// SortedList orders keys by RawColumn.CompareTo, which ranks lower rows and columns first, so
+    /// enumeration runs from (0,0) to the last cell.
     /// </summary>
     private SortedList<RawColumn, Cell> AllItems = new SortedList<RawColumn, Cell>();
     private RawColumn size;
     public RawColumn Size { get { return size; } set { size = value; } }
     public string[] Labels { get; }
+
+    /// <summary>
+    /// コンストラクタ
+    /// </summary>
+    /// <param name="labels">列の名前</param>
+    public IndirectTable(params string[] labels)
+    {
+        Labels = labels;
+    }
 
     public IEnumerable<Cell> Raw(int number)
     {
@@ -81,9 +90,8 @@ public class IndirectTable : ITable
     }
     public void Write(Raw value)
     {
-        // Appends after the highest used row; on an empty table the first appended row is 1,
-        // leaving row 0 blank when listed.
-        var number = AllItems.Count > 0 ? AllItems.Select(s => s.Key.Raw).Max()+1 : 1;
+        // Appends after the highest used row; on an empty table the first appended row is 0.
+        var number = AllItems.Count > 0 ? AllItems.Select(s => s.Key.Raw).Max()+1 : 0;
         for (int i = 0; i < value.Items.Length; i++)
         {
             AllItems.Add(new RawColumn(number, i), value.Items[i]);
@@ -201,7 +209,7 @@ public struct Raw
     }
 }
 /// <summary>
-/// Orders positions by row, then column, both descending: (2,0) compares before (1,5).
+/// Orders positions by row, then column, both ascending: (1,5) compares before (2,0).
 /// </summary>
 public struct RawColumn : IComparable, IComparable<RawColumn>
 {
@@ -217,11 +225,11 @@ public struct RawColumn : IComparable, IComparable<RawColumn>
         if (Raw == target.Raw)
         {
             // Plain subtraction can overflow for indexes of opposite sign near the int limits.
-            return target.Column - Column;
+            return Column - target.Column;
         }
         else
         {
-            return target.Raw - Raw;
+            return Raw - target.Raw;
         }
     }
     public override bool Equals(object obj)
@@ -250,23 +258,23 @@ public struct RawColumn : IComparable, IComparable<RawColumn>
         }
     }
     /// <summary>
-    /// Operators invert CompareTo so that &gt; means a later row or column.
+    /// Operators follow CompareTo, so &gt; means a later row or column.
     /// </summary>
     public static bool operator >(RawColumn left, RawColumn right)
     {
-        return left.CompareTo(right) < 0;
+        return left.CompareTo(right) > 0;
     }
     public static bool operator >=(RawColumn left, RawColumn right)
     {
-        return left.CompareTo(right) <= 0;
+        return left.CompareTo(right) >= 0;
     }
     public static bool operator <(RawColumn left, RawColumn right)
     {
-        return left.CompareTo(right) > 0;
+        return left.CompareTo(right) < 0;
     }
     public static bool operator <=(RawColumn left, RawColumn right)
     {
-        return left.CompareTo(right) >= 0;
+        return left.CompareTo(right) <= 0;
     }
     public static bool operator ==(RawColumn left, RawColumn right)
     {

@@ -21,6 +21,7 @@ public class VoicepeakParameters
     public string? Narrator { get; set; }
 
     /// <summary> 変換時の声のパラメータ </summary>
+    [JsonObjectCreationHandling(JsonObjectCreationHandling.Populate)]
     public Dictionary<string, int> Emotions { get; } = new Dictionary<string, int>();
 
     /// <summary> 話速の指定値 (50~200) 未入力時は 100 で変換 </summary>

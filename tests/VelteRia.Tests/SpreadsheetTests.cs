@@ -73,6 +73,34 @@ public class SpreadsheetTests
     }
 
     [Fact]
+    public void IndirectTableListsWrittenCellsInRowOrder()
+    {
+        var table = new IndirectTable("a", "b");
+        table.Write(new Raw("1", "2"));
+        table.Write(new Raw("3", "4"));
+        table.Write(3, 1, new Cell("x"));
+
+        Assert.Equal(["3", "4"], table.Raw(1).Select(c => c.ToString()));
+        Assert.Equal(["2", "4", "x"], table.Column(1).Select(c => c.ToString()));
+        Assert.Equal("1,3,,", string.Join(",", table.Columns().First()));
+        Assert.Equal(4, table.Raws().Count());
+        Assert.Equal("a,b\n1,2\n3,4\n,\n,x\n", table.ToString().ReplaceLineEndings("\n"));
+        Assert.Throws<ArgumentException>(() => table.Write(3, 1, new Cell("y")));
+        Assert.True(new RawColumn(1, 5) < new RawColumn(2, 0));
+        Assert.True(new RawColumn(2, 1) >= new RawColumn(2, 0));
+    }
+
+    [Fact]
+    public void EmptyIndirectTableListsNothing()
+    {
+        var table = new IndirectTable();
+
+        Assert.Empty(table.Raws());
+        Assert.Empty(table.Columns());
+        Assert.Equal("\n", table.ToString().ReplaceLineEndings("\n"));
+    }
+
+    [Fact]
     public void CellTypeFollowsTheText()
     {
         Assert.Equal(typeof(int), new Cell("5").Type());

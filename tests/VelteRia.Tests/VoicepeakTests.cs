@@ -29,4 +29,17 @@ public class VoicepeakTests
 
         Assert.Equal(@"-t ""a.txt"" --pitch -50", parameters.GenerateArguments());
     }
+
+    [Fact]
+    public void JsonRoundTripKeepsTheArguments()
+    {
+        var parameters = new VoicepeakParameters { SayText = "テスト", Narrator = Narrators.MiyamaiMoca.Name, Pitch = 10 };
+        parameters.Emotions["happy"] = 50;
+        parameters.Emotions["sad"] = 20;
+
+        var restored = VoicepeakParameters.FromJson(parameters.ToJson());
+
+        Assert.Equal(parameters.GenerateArguments(), restored.GenerateArguments());
+        Assert.Throws<InvalidOperationException>(() => VoicepeakParameters.FromJson("null"));
+    }
 }
