@@ -111,12 +111,12 @@ public class RotateArray<T>(T[] array, int offset) : IEnumerable<T>
 
     public RotateArray<T> Copy(T[] array, int offset, int count)
     {
-        return new RotateArray<T>(array, offset).Copy(count);
+        return new RotateArray<T>(array, offset + count).Copy();
     }
 
     public RotateArray<T> Copy(int offset, int count)
     {
-        return new RotateArray<T>(CopyArray(), offset).Copy(count);
+        return new RotateArray<T>(CopyArray(), offset + count);
     }
     #endregion
 }

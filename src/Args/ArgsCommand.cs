@@ -15,8 +15,10 @@ public class ArgsCommand : ArgsNode
 
     public void Execute(string[] args)
     {
-        // Each block's first element is the switch name with its prefix already stripped.
-        foreach (var block in Extruct(args))
+        // Each block's first element is the switch name with its prefix already stripped. A leading
+        // block of non-switch arguments names no switch and is skipped.
+        var first = args.FirstOrDefault() ?? "";
+        foreach (var block in Extruct(args).Skip(IsSwitch(ref first) ? 0 : 1))
         {
             this[block[0]].Execute();
         }

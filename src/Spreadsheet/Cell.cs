@@ -37,7 +37,6 @@ public struct Cell
             // Null when no culture pattern matches exactly, in which case ToString falls back to
             // Convert.ToString.
             format = DetectDateTimeFormat(value, System.Globalization.CultureInfo.CurrentCulture);
-            Value = this.ToString();
         }
     }
     public Cell(dynamic? value)

@@ -38,8 +38,10 @@ public class Table : ITable, IDisposable
             var array = value.ToArray();
             int index = Labels.IndexOf(label);
 
-            // Fills from row 0 onward. Rows beyond the sequence keep their cells.
-            for (int i = 0; i < array.Length; i++) Items[i][index] = array[i];
+            // Fills from row 0 onward, up to the last row. Rows beyond the sequence keep their cells,
+            // and rows too short for the column are passed over.
+            for (int i = 0; i < array.Length && i < Items.Length; i++)
+                if (Items[i].Length > index) Items[i][index] = array[i];
         }
     }
 
@@ -150,7 +152,7 @@ public class Table : ITable, IDisposable
     public IEnumerable<Cell> Raw(int number)
     {
         if (Items.Length > number)
-            for (int i = 0; i < Labels.Length; i++)
+            for (int i = 0; i < Labels.Length && i < Items[number].Length; i++)
                 yield return Items[number][i];
     }
 
@@ -190,11 +192,17 @@ public class Table : ITable, IDisposable
     public string ToCSV(bool title = true)
     {
         StringBuilder stb = new();
-        if (title) stb.AppendLine(Labels.Join(","));
-        foreach (var s in Items) stb.AppendLine(s.Join(","));
+        if (title) stb.AppendLine(Labels.Select(QuoteCsvField).Join(","));
+        foreach (var s in Items) stb.AppendLine(s.Select(c => QuoteCsvField(c.ToString())).Join(","));
 
         return stb.ToString();
     }
+
+    /// <summary>
+    /// カンマを含む値を引用符で囲み、SplitCsvLine で一つの値として読み戻せるようにする
+    /// </summary>
+    private static string? QuoteCsvField(string? field)
+        => field != null && field.Contains(',') ? $"\"{field}\"" : field;
 
     /// <summary>
     /// Lazy: the file is checked and opened only when enumeration starts, and every enumeration

@@ -23,8 +23,9 @@ public class AssociationDictionary<TContainer, TElement>
             return;
 
         // Runs after the element map is claimed, so a concurrent FindContainer may briefly see the
-        // element before GetElements does.
-        containerToElements.AddOrUpdate(
+        // element before GetElements does. The lock keeps a concurrent RemoveElement or
+        // RemoveContainer from dropping the set that this element joins.
+        lock (containerToElements) containerToElements.AddOrUpdate(
             container,
             _ => {
                 var newElements = new ConcurrentDictionary<TElement, byte>();
@@ -69,14 +70,17 @@ public class AssociationDictionary<TContainer, TElement>
     /// <returns>指定したコンテナの削除に成功したか否か</returns>
     public bool RemoveContainer(TContainer container)
     {
-        if (!containerToElements.TryRemove(container, out var elements))
-            return false;
-
-        // Elements are taken from the detached set, so elements added to this container
-        // concurrently after removal can be left in the element map.
-        foreach (TElement element in elements.Keys)
+        lock (containerToElements)
         {
-            elementToContainer.TryRemove(element, out _);
+            if (!containerToElements.TryRemove(container, out var elements))
+                return false;
+
+            // Elements are taken from the detached set; an Add to this container waits for the
+            // lock and then starts a new set.
+            foreach (TElement element in elements.Keys)
+            {
+                elementToContainer.TryRemove(element, out _);
+            }
         }
 
         return true;
@@ -95,13 +99,16 @@ public class AssociationDictionary<TContainer, TElement>
         if (!elementToContainer.TryRemove(element, out var container))
             return false;
 
-        if (containerToElements.TryGetValue(container, out var elements))
+        lock (containerToElements)
         {
-            elements.TryRemove(element, out _);
-            // Emptying a container drops it, so Count and GetElements then report 0 and an empty
-            // list as for an unknown container.
-            if (elements.IsEmpty)   // 要素数が0になった場合はコンテナも削除する
-                containerToElements.TryRemove(container, out _);
+            if (containerToElements.TryGetValue(container, out var elements))
+            {
+                elements.TryRemove(element, out _);
+                // Emptying a container drops it, so Count and GetElements then report 0 and an empty
+                // list as for an unknown container.
+                if (elements.IsEmpty)   // 要素数が0になった場合はコンテナも削除する
+                    containerToElements.TryRemove(container, out _);
+            }
         }
 
         return true;

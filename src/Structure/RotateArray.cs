@@ -75,10 +75,10 @@ public class RotateArray<T> : IEnumerable<T>
     public RotateArray<T> Copy(T[] array, int offset)
         => new RotateArray<T>(array, offset);
     /// <summary>
-    /// The trailing Copy(count) treats count as a new offset on a clone of the array.
+    /// The copy starts at offset and is rotated count steps further, on a clone of the array.
     /// </summary>
     public RotateArray<T> Copy(T[] array, int offset, int count)
-        => new RotateArray<T>(array, offset).Copy(count);
+        => new RotateArray<T>(array, offset + count).Copy();
     public RotateArray<T> Copy(int offset, int count)
-        => new RotateArray<T>(CopyArray(), offset).Copy(count);
+        => new RotateArray<T>(CopyArray(), offset + count);
 }

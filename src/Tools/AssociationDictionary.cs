@@ -15,7 +15,9 @@ public class AssociationDictionary<TContainer, TElement>
         // Claiming the element first means a duplicate Add, even for another container, returns
         // without touching any container set.
         if (!elementToContainer.TryAdd(element, container)) return;
-        containerToElements.AddOrUpdate(container, _ =>
+        // The lock keeps a concurrent RemoveElement or RemoveContainer from dropping the set that
+        // this element joins.
+        lock (containerToElements) containerToElements.AddOrUpdate(container, _ =>
         {
             ConcurrentDictionary<TElement, byte> elements = new();
             elements.TryAdd(element, 0);
@@ -45,19 +47,25 @@ public class AssociationDictionary<TContainer, TElement>
 
     public bool RemoveContainer(TContainer container)
     {
-        if (!containerToElements.TryRemove(container, out var elements)) return false;
-        foreach (var element in elements.Keys) elementToContainer.TryRemove(element, out _);
+        lock (containerToElements)
+        {
+            if (!containerToElements.TryRemove(container, out var elements)) return false;
+            foreach (var element in elements.Keys) elementToContainer.TryRemove(element, out _);
+        }
         return true;
     }
 
     public bool RemoveElement(TElement element)
     {
         if (!elementToContainer.TryRemove(element, out var container)) return false;
-        if (containerToElements.TryGetValue(container, out var elements))
+        lock (containerToElements)
         {
-            elements.TryRemove(element, out _);
-            // Drops a container once its last element is removed, so empty sets are not kept.
-            if (elements.IsEmpty) containerToElements.TryRemove(container, out _);
+            if (containerToElements.TryGetValue(container, out var elements))
+            {
+                elements.TryRemove(element, out _);
+                // Drops a container once its last element is removed, so empty sets are not kept.
+                if (elements.IsEmpty) containerToElements.TryRemove(container, out _);
+            }
         }
         return true;
     }

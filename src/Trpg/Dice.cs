@@ -55,9 +55,9 @@ internal static partial class DiceExpressionParser
 {
     public static DiceExpression? Parse(string input)
     {
-        // Full-width plus and the minus sign are normalised to ASCII, and the text is lowercased
-        // so "D" matches the 'd' in the term patterns.
-        input = input.Replace('＋', '+').Replace('−', '-').ToLower();
+        // Full-width plus and the minus sign are normalised to ASCII. Only the terms are lowercased
+        // below, so "D" matches the 'd' in DiceTerm.Parse and the label keeps its case.
+        input = input.Replace('＋', '+').Replace('−', '-');
 
         var match = InputRegex().Match(input);
         if (!match.Success) return null;
@@ -79,7 +79,7 @@ internal static partial class DiceExpressionParser
         // "-1d4".
         foreach (Match m in termMatches)
         {
-            string s = m.Value.Replace(" ", ""); // 安全策：スペース除去
+            string s = m.Value.Replace(" ", "").ToLower(); // 安全策：スペース除去
             if (string.IsNullOrWhiteSpace(s)) continue;
             terms.Add(DiceTerm.Parse(s));
         }
@@ -91,7 +91,7 @@ internal static partial class DiceExpressionParser
     private static partial Regex TermRegex();
 
     [GeneratedRegex(
-    @"^(?:(?<repeat>\d+)[rｒRＲ])?(?<body>[\dd+\-\s]+?)(?:\s*(?:<=|≦)\s*(?<judge>\d+))?(?:\s+(?<label>.+))?$",
+    @"^(?:(?<repeat>\d+)[rｒRＲ])?(?<body>[+\-]?\s*[\dd]+(?:\s*[+\-]\s*[\dd]+)*)(?:\s*(?:<=|≦)\s*(?<judge>\d+))?(?:\s+(?<label>.+))?$",
     RegexOptions.Compiled | RegexOptions.IgnoreCase, "ja-JP")]
     private static partial Regex InputRegex();
 }
@@ -178,9 +178,9 @@ internal static class DiceRoller
     {
         var buffer = new byte[4];
         rng.GetBytes(buffer);
-        // Math.Abs(int.MinValue) throws OverflowException. The modulo also skews slightly toward
-        // low faces unless faces divides 2^31.
-        int value = Math.Abs(BitConverter.ToInt32(buffer, 0));
+        // The sign bit is masked off, so the value runs from 0 to 2^31-1. The modulo skews slightly
+        // toward low faces unless faces divides 2^31.
+        int value = BitConverter.ToInt32(buffer, 0) & int.MaxValue;
         return (value % faces) + 1;
     }
 
@@ -209,10 +209,17 @@ internal static class DiceRoller
 
 public class Dice
 {
+    /// <summary>
+    /// 一度に振るダイスの個数と、繰り返し回数の上限
+    /// </summary>
+    private const int MaxCount = 1000;
+
     public static string Roll(string input)
     {
-        var parsed = DiceExpressionParser.Parse(input);
-        if (parsed == null)
+        DiceExpression? parsed;
+        try { parsed = DiceExpressionParser.Parse(input); }
+        catch (OverflowException) { parsed = null; }
+        if (parsed == null || parsed.Repeat > MaxCount || parsed.Terms.Any(t => t.Count > MaxCount))
             return "入力式の解析に失敗しました";
         var results = new List<RollResult>();
         // Every repeat rolls the same parsed terms again, and results are joined one per line.

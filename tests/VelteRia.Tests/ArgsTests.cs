@@ -17,6 +17,8 @@ public class ArgsTests
 
         Assert.Equal(["b", "a"], log);
         Assert.Equal(["b", "a"], args);
+        command.Execute(["file", "--a"]);
+        Assert.Equal(["b", "a", "a"], log);
     }
 
     [Fact]

@@ -11,6 +11,7 @@ public class DiceTests
         Assert.Matches(@"^\+2d6\[[1-6],[1-6]\] \+3 = \d+$", Dice.Roll("2d6+3"));
         Assert.Equal("+2d1[1,1] +3 = 5", Dice.Roll("2d1+3"));
         Assert.Equal("+1d1[1] -1d1[1] -2 = -2", Dice.Roll("D1-d1-2"));
+        Assert.Equal("傷: +2d1[1,1] +3 = 5", Dice.Roll("2d1 + 3 傷"));
     }
 
     [Fact]
@@ -47,5 +48,7 @@ public class DiceTests
     public void UnparsableTextGivesTheFailureMessage()
     {
         Assert.Equal("入力式の解析に失敗しました", Dice.Roll("abc"));
+        Assert.Equal("入力式の解析に失敗しました", Dice.Roll("1001d6"));
+        Assert.Equal("入力式の解析に失敗しました", Dice.Roll("1001r1d6"));
     }
 }

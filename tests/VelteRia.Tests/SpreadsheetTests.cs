@@ -30,12 +30,13 @@ public class SpreadsheetTests
     public void TableWithoutATitleRowNumbersItsLabels()
     {
         var path = Path.GetTempFileName();
-        File.WriteAllText(path, "1,2\n3,4\n", Encoding.UTF8);
+        File.WriteAllText(path, "1,2\n3\n", Encoding.UTF8);
 
         using var table = new Table(path, false, Encoding.UTF8);
 
         Assert.Equal(["0", "1"], table.Labels);
         Assert.Equal([1, 3], table.Column(0).Select(c => c.ToInt32()));
+        Assert.Equal([3], table.Raw(1).Select(c => c.ToInt32()));
         Assert.Throws<FileNotFoundException>(() => new Table(path + ".none", false));
         File.Delete(path);
     }
@@ -44,16 +45,17 @@ public class SpreadsheetTests
     public void TableStoresRowsUntilFlushAndWritesThemAsCsv()
     {
         var table = new Table(["a", "b"]);
-        table.Store(new Raw(table.Labels, "1", "x"));
+        table.Store(new Raw(table.Labels, "1", "x,z"));
         Assert.Empty(table.Raws());
         table.Store(new List<Cell[]> { new[] { new Cell(2), new Cell("y") } });
         table.Flush();
 
-        Assert.Equal("a,b\n1,x\n2,y\n", table.ToCSV().ReplaceLineEndings("\n"));
+        Assert.Equal("a,b\n1,\"x,z\"\n2,y\n", table.ToCSV().ReplaceLineEndings("\n"));
         var path = Path.GetTempFileName();
         Table.WriteCSV(path, table);
         using var read = new Table(path, true, Encoding.UTF8);
         Assert.Equal("y", read[1, "b"].ToString());
+        Assert.Equal("x,z", read[0, "b"].ToString());
         Assert.Equal(table.Labels, table.Generate().Labels);
         Assert.Empty(table.Generate().Raws());
         Table.WriteText(path, "テキスト");
@@ -107,6 +109,7 @@ public class SpreadsheetTests
         Assert.Equal(typeof(long), new Cell("5000000000").Type());
         Assert.Equal(typeof(double), new Cell("1.5").Type());
         Assert.Equal(typeof(TimeSpan), new Cell("12:30").Type());
+        Assert.IsType<TimeSpan>(new Cell("12:30").Value);
         Assert.Equal(typeof(DateTime), new Cell("2024-01-02").Type());
         Assert.Equal(typeof(bool), new Cell("TRUE").Type());
         Assert.Equal(typeof(string), new Cell("abc").Type());

@@ -52,6 +52,8 @@ public class StructureTests
         var copy = array.Copy();
         copy[0] = 0;
         Assert.Equal(40, array[0]);
+        Assert.Equal([30, 40, 50, 10, 20], array.Copy(1, 1));
+        Assert.Equal([3, 1, 2], array.Copy([1, 2, 3], 1, 1));
     }
 
     [Fact]
@@ -70,6 +72,8 @@ public class StructureTests
         var copy = array.Copy();
         copy[0] = 0;
         Assert.Equal(30, array[0]);
+        Assert.Equal([40, 50, 10, 20, 30], array.Copy(2, 1));
+        Assert.Equal([3, 1, 2], array.Copy([1, 2, 3], 1, 1));
     }
 
     [Fact]
