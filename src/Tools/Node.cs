@@ -131,7 +131,7 @@ public class NamedNodeBase<T> : INode<T> where T : NamedNodeBase<T>
 	/// </summary>
 	/// <param name="generation">世代</param>
 	/// <returns>generationの数だけ遡った祖先ノード。遡る過程で親ノードがなくなるとnull</returns>
-	public T? GetParent(int generation = 1) => generation <= 0 ? (T)this : generation == 1 ? this.Parent : (this.Parent as NamedNodeBase<T>)?.GetParent(generation - 1);
+	public T? GetParent(int generation = 1) => generation <= 0 ? (T)this : generation == 1 ? this.Parent : this.Parent?.GetParent(generation - 1);
 
 	/// <summary>
 	/// 子ノードを、すべて取得します。
@@ -217,12 +217,12 @@ public class NameNode<T> : NodeBase<T> where T : NameNode<T>
 	/// <returns>追加された子ノード</returns>
 	public T AddChild(string name)
 	{
-		var r = (T)Activator.CreateInstance(typeof(T), name)!;
-		r.Parent = (T)this;
+		var child = (T)Activator.CreateInstance(typeof(T), name)!;
+		child.Parent = (T)this;
 		// Nothing stops two children from having the same name. GetOrNull and Contents return or
 		// test only the first one.
-		this.Children.Add((T)r);
-		return (T)r;
+		this.Children.Add(child);
+		return child;
 	}
 	/// <summary>
 	/// 子ノードを追加します。
@@ -375,7 +375,7 @@ public class NodeBase<T> where T : NodeBase<T>
 	public T? GetParent(int generation = 1) =>
 		generation <= 0 ? (T)this :
 		generation == 1 ? this.Parent :
-		(this.Parent as NodeBase<T>)?.GetParent(generation - 1);
+		this.Parent?.GetParent(generation - 1);
 
 	/// <summary>
 	/// 子ノードを、すべて取得します。
