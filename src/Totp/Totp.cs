@@ -28,12 +28,12 @@ public static class Totp
 
     public static bool ValidateTotp(string secret, string totp, int interval = 30, int tolerance = 1)
     {
-        long currentStep = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        long currentTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         // Codes from ±tolerance intervals are accepted to allow for clock drift. The default
         // covers the previous, current and next step.
         for (int i = -tolerance; i <= tolerance; i++)
         {
-            var expected = GenerateTotp(secret, currentStep + (i * interval), interval);
+            var expected = GenerateTotp(secret, currentTime + (i * interval), interval);
             if (expected == totp)
                 return true;
         }
