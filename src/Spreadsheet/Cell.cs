@@ -74,7 +74,7 @@ public struct Cell
         return culture.DateTimeFormat
             .GetAllDateTimePatterns()
             .FirstOrDefault(pattern => DateTime.TryParseExact(date, pattern,
-                culture, DateTimeStyles.None, out var dummy));
+                culture, DateTimeStyles.None, out _));
     }
 
     private void InitFromString(string? value)

@@ -234,9 +234,8 @@ public struct RawColumn : IComparable, IComparable<RawColumn>
     }
     public override bool Equals(object obj)
     {
-        if (obj is RawColumn)
+        if (obj is RawColumn item)
         {
-            RawColumn item = (RawColumn)obj;
             return Raw == item.Raw && Column == item.Column;
         }
         else
