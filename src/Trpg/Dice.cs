@@ -225,8 +225,7 @@ public class Dice
         // Every repeat rolls the same parsed terms again, and results are joined one per line.
         for (int i = 0; i < parsed.Repeat; i++)
         {
-            var result = DiceRoller.Roll(parsed.Terms, parsed.JudgeThreshold);
-            results.Add(result);
+            results.Add(DiceRoller.Roll(parsed.Terms, parsed.JudgeThreshold));
         }
 
         return string.Join("\n", results.Select(r => r.ToString(parsed.Label)));
@@ -240,10 +239,7 @@ public class Dice
     /// <returns></returns>
     public static int Roll(int n, int f)
     {
-        var input = new DiceExpression(1, [new DiceTerm() { Count = n, Faces = f, Sign = 1 }], null, null);
-        var r = DiceRoller.Roll(input.Terms, input.JudgeThreshold);
-
-        return r.Total;
+        return DiceRoller.Roll([new DiceTerm() { Count = n, Faces = f, Sign = 1 }], null).Total;
     }
 
     /// <summary>
@@ -256,9 +252,6 @@ public class Dice
     /// <returns>目標値以上が成功した場合は真。</returns>
     public static bool Roll(int n, int f, int threshold, bool isLowerBetter = true)
     {
-        var input = new DiceExpression(1, [new DiceTerm() { Count = n, Faces = f, Sign = 1 }],threshold , null);
-        var r = DiceRoller.Roll(input.Terms, input.JudgeThreshold, isLowerBetter);
-
-        return r.IsSuccess;
+        return DiceRoller.Roll([new DiceTerm() { Count = n, Faces = f, Sign = 1 }], threshold, isLowerBetter).IsSuccess;
     }
 }
