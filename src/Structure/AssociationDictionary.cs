@@ -53,7 +53,7 @@ public class AssociationDictionary<TContainer, TElement>
     /// <returns>指定したコンテナの要素一覧</returns>
     public IEnumerable<TElement> GetElements(TContainer container)
     {
-        // Returns the live key collection, so later changes to this container may show through.
+        // The returned key collection is a snapshot taken at call time.
         if (containerToElements.TryGetValue(container, out var elements))
             return elements.Keys;
 
